@@ -353,7 +353,7 @@ public class Store : MonoBehaviour
 	
 		Unity_IAP p = FindObjectOfType<Unity_IAP> ();
 		if (p)
-			p.BuyNow_World_6 ();
+			p.BuyNow_No_Ads ();
 
 	}
 
