@@ -1,5 +1,6 @@
 // Stand-in for the app store behind in-app purchases (Unity IAP's names, namespace
-// UnityEngine.Purchasing), for only the members that Unity_IAP uses: no store is reached here.
+// UnityEngine.Purchasing), for only the members that Unity_IAP uses: neither the engine nor the
+// store is rebuilt here, and no store is reached.
 // Every purchase answers unpaid through OnPurchaseFailed; only a test's own call may set
 // TestStore.Pays.
 using System.Collections.Generic;
