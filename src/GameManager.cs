@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
+using System.Globalization;
 
 /// <summary>
 /// Scene-level race controller. Start publishes this instance in gamemanager, and the static fields
@@ -270,6 +271,7 @@ public class GameManager : MonoBehaviour
 		playernum = 0;
 		playerposicion = 0;
 		cars = null;
+		isStarted = false;
 
 	}
 
@@ -568,7 +570,7 @@ public class GameManager : MonoBehaviour
 			{
 				string[] t = textS[a].Split(',');
 				if (t.Length > 2)
-					PlayerCar.puntos.Add(new Vector3(float.Parse(t[0].Replace(",", "")), float.Parse(t[1].Replace(",", "")), float.Parse(t[2].Replace(",", ""))));
+					PlayerCar.puntos.Add(new Vector3(float.Parse(t[0].Replace(",", ""), CultureInfo.InvariantCulture), float.Parse(t[1].Replace(",", ""), CultureInfo.InvariantCulture), float.Parse(t[2].Replace(",", ""), CultureInfo.InvariantCulture)));
 			}
 		}
 		else
@@ -586,10 +588,10 @@ public class GameManager : MonoBehaviour
 					dir.Normalize();
 					float distance = Vector3.Distance(SplineMEsh.GetChild(a - 1).position, SplineMEsh.GetChild(a).position);
 					// divs is at least 1 here. For a gap of 100, divs=4 and d=25, so points go in
-					// at 50 and 75 before the child itself.
+					// at 25, 50 and 75 before the child itself.
 					int divs = (int)Mathf.Floor(distance / 25);
 					float d = distance / divs;
-					for (int b = 2; b < divs; b++)
+					for (int b = 1; b < divs; b++)
 					{
 						PlayerCar.puntos.Add(SplineMEsh.GetChild(a - 1).position + dir * (d * b));
 					}

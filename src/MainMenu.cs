@@ -403,7 +403,7 @@ public class MainMenu : MonoBehaviour
 		PlayerPrefs.SetInt ("Selected_Player_Skin", 0);
 		PlayerPrefs.SetInt ("Selected_ATV_Skin", 0);
 		PlayerPrefs.SetInt ("levelsCity", 0);
-		PlayerPrefs.SetInt ("levelsMud", 0);
+		PlayerPrefs.SetInt ("levelsMud", -1);
 
 
 		PlayerPrefs.Save ();

@@ -17,7 +17,6 @@ public abstract class GameTest
 	{
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
-		GameManager.isStarted = false;
 		GameManager.DefaultControls = false;
 		GameManager.mute = false;
 		Store.isPlay = Store.PlayReady = false;

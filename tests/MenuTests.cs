@@ -92,7 +92,7 @@ public class MenuTests : GameTest
 
 		Do("MainMenu ResetData");
 		Assert.False(Open("W1L2"));
-		Assert.True(Open("W2L1"));
+		Assert.False(Open("W2L1"));
 
 		Do("MainMenu OnClick_Levels 3", "wait 0.2");
 		Assert.Equal("Store", Application.loadedLevelName);

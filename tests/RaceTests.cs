@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,8 +27,21 @@ public class RaceTests : GameTest
 	{
 		Load(2);
 		Assert.Equal(12, PlayerCar.puntos.Count);
-		Assert.Equal(new Vector3(13, 0, 22), PlayerCar.puntos[1]);
+		Assert.Equal(new Vector3(12.5f, 0, 21.65f), PlayerCar.puntos[1]);
 		Assert.Equal(12, Markers().Length);
+
+		// A phone set to a comma-decimal language reads the file's points the same.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Load(2);
+			Assert.Equal(new Vector3(12.5f, 0, 21.65f), PlayerCar.puntos[1]);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 
 		Load(3);
 		Assert.Equal(300, PlayerCar.puntos.Count);
@@ -39,7 +53,7 @@ public class RaceTests : GameTest
 		Assert.Equal(new Vector3(500, 0, 0), Obj("meta").transform.position);
 
 		Load(4);
-		Assert.Equal(new float[] { 20, 40, 60, 110, 135, 160, 180, 200 }, PlayerCar.puntos.Select(p => p.x));
+		Assert.Equal(new float[] { 20, 40, 60, 85, 110, 135, 160, 180, 200 }, PlayerCar.puntos.Select(p => p.x));
 		Assert.Equal(new Vector3(200, 0, 0), Obj("meta").transform.position);
 	}
 
@@ -104,6 +118,7 @@ public class RaceTests : GameTest
 		Assert.InRange(time, 20, 30);
 
 		Load(3, gm => gm.posicionMinima = 1);
+		Go();
 		Assert.True(RunUntil(() => Obj("FinishMenu").activeSelf, 40));
 		Assert.Equal("You lose", Get<Text>("textoFinal").text);
 		Assert.False(Obj("continueButton").activeSelf);
@@ -176,11 +191,14 @@ public class RaceTests : GameTest
 	public void RaceButtonsRestartLeaveAndGoOn()
 	{
 		Load(2);
-		Do("GameManager On_Pause", "GameManager On_Restart", "wait 1.4");
+		Do("key space", "GameManager On_Pause", "GameManager On_Restart", "wait 1.4");
 		Assert.True(Obj("LoadingScreen").activeSelf);
 		Do("wait 0.2");
 		Assert.Equal(2, Application.loadedLevel);
 		Assert.False(Obj("LoadingScreen").activeSelf);
+		// The restarted race waits for the space key again.
+		Do("wait 1");
+		Assert.Equal(5, GameManager.count);
 
 		Do("GameManager On_Main_Menu", "wait 0.2");
 		Assert.Equal("Menu", Application.loadedLevelName);
