@@ -92,7 +92,7 @@ public class GameManager : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Input.multiTouchEnabled = true;
 
 		if (envType != EnvironmentType.Mud && envType != EnvironmentType.RaceTrack)
@@ -127,7 +127,7 @@ public class GameManager : MonoBehaviour
 			// later markers keep matching puntos indices.
 			if (PlayerCar.puntos[a] != default(Vector3))
 			{
-				Transform p = Instantiate(puntoT, PlayerCar.puntos[a], new Quaternion()) as Transform;
+				Transform p = Instantiate(puntoT, PlayerCar.puntos[a], new Quaternion());
 				p.GetComponent<punto>().mypunto = a;
 			}
 		}
