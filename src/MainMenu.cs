@@ -61,8 +61,8 @@ public class MainMenu : MonoBehaviour
 
 	void Start ()
 	{
-		// -1 is SleepTimeout.NeverSleep, so the screen stays on while in menus.
-		Screen.sleepTimeout = -1;
+		// The screen stays on while in menus.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		Set_Levels ();
 

@@ -7,8 +7,7 @@ public class Never_Sleep : MonoBehaviour {
 
 	void Start () {
 
-		// -1 keeps the screen awake.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 
 	}

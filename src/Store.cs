@@ -55,7 +55,7 @@ public class Store : MonoBehaviour
 		else
 			NextLevelButton.SetActive (false);
 		PlayReady = false;
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		// Resets time in case a paused race led here.
 		Time.timeScale = 1f;

@@ -22,7 +22,7 @@ public class UI_Manager : MonoBehaviour
 			return;
 		}
 		ControlsPopUp.SetActive (false);
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		PauseButton.SetActive (true);
 		Canvas_Pause.SetActive (false);
 
