@@ -314,10 +314,10 @@ public class GameManager : MonoBehaviour
 
 	}
 
-	public void GoingWrongWay(bool a)
+	public void GoingWrongWay(bool wrongWay)
 	{
-		if (WrongWayText.activeSelf != a)
-			WrongWayText.SetActive(a);
+		if (WrongWayText.activeSelf != wrongWay)
+			WrongWayText.SetActive(wrongWay);
 	}
 	/// <summary>
 	/// Called from the Goal trigger. In race mode the place comes from PositionInRace; in circuit

@@ -107,10 +107,10 @@ public class MainMenu : MonoBehaviour
 		}
 			
 	}
-	public void SelectControl (bool a )
+	public void SelectControl (bool defaultControls )
 	{
-		GameManager.DefaultControls = a;
-		if (a)
+		GameManager.DefaultControls = defaultControls;
+		if (defaultControls)
 			PlayerPrefs.SetInt ("ControlSetting", 0);
 		else
 			PlayerPrefs.SetInt ("ControlSetting", 1);
@@ -142,14 +142,14 @@ public class MainMenu : MonoBehaviour
 	/// Wraps SelectedLevel round the slider's child count, e.g. with 6 worlds, 5 + 1 gives 0 and 0
 	/// - 1 gives 5. LevelOn needs as many children as the slider.
 	/// </summary>
-	void ChangeLevel (int x)
+	void ChangeLevel (int step)
 	{
 
 
 		// Turns off the old highlight before the index moves, so only one stays on.
 		LevelOn.GetChild (SelectedLevel).GetChild (0).gameObject.SetActive (false);
 
-		SelectedLevel += x;
+		SelectedLevel += step;
 
 		if (SelectedLevel >= LevelSlider.transform.childCount)
 			SelectedLevel = 0;
@@ -196,7 +196,7 @@ public class MainMenu : MonoBehaviour
 		Completed5 = PlayerPrefs.GetInt ("World5Levels", -1);
 		Completed6 = PlayerPrefs.GetInt ("World6Levels", -1);
 
-		int time = 0;
+		int place = 0;
 		int starCount = 0;
 		for (int i = 0; i < 5; i++)
 		{
@@ -208,8 +208,8 @@ public class MainMenu : MonoBehaviour
 				Level1 [i].interactable = false;
 			}
 			// The stored value is the finishing place; 6 when missing gives no stars.
-			time = PlayerPrefs.GetInt ("RaceTrack" + (i + 1).ToString(), 6);
-			starCount = CheckPosition (time);
+			place = PlayerPrefs.GetInt ("RaceTrack" + (i + 1).ToString(), 6);
+			starCount = CheckPosition (place);
 			for (int starIndex = 0; starIndex < 3; starIndex++) {
 				if (starIndex < starCount)
 					Level1 [i].transform.GetChild (1).GetChild (starIndex).GetComponent<Image> ().sprite = YellowStar;
@@ -225,8 +225,8 @@ public class MainMenu : MonoBehaviour
 			{
 				Level2 [i].interactable = false;
 			}
-			time = PlayerPrefs.GetInt ("Mud" + (i + 1).ToString(), 6);
-			starCount = CheckPosition (time);
+			place = PlayerPrefs.GetInt ("Mud" + (i + 1).ToString(), 6);
+			starCount = CheckPosition (place);
 			for (int starIndex = 0; starIndex < 3; starIndex++) {
 				if (starIndex < starCount)
 					Level2 [i].transform.GetChild (1).GetChild (starIndex).GetComponent<Image> ().sprite = YellowStar;
@@ -247,8 +247,8 @@ public class MainMenu : MonoBehaviour
 			{
 				Level3 [i].interactable = false;
 			}
-			time = PlayerPrefs.GetInt ("World3" + (i + 1).ToString(), 6);
-			starCount = CheckPosition (time);
+			place = PlayerPrefs.GetInt ("World3" + (i + 1).ToString(), 6);
+			starCount = CheckPosition (place);
 			for (int starIndex = 0; starIndex < 3; starIndex++) {
 				if (starIndex < starCount)
 					Level3 [i].transform.GetChild (1).GetChild (starIndex).GetComponent<Image> ().sprite = YellowStar;
@@ -264,8 +264,8 @@ public class MainMenu : MonoBehaviour
 			{
 				Level4 [i].interactable = false;
 			}
-			time = PlayerPrefs.GetInt ("World4" + (i + 1).ToString(), 6);
-			starCount = CheckPosition (time);
+			place = PlayerPrefs.GetInt ("World4" + (i + 1).ToString(), 6);
+			starCount = CheckPosition (place);
 			for (int starIndex = 0; starIndex < 3; starIndex++) {
 				if (starIndex < starCount)
 					Level4 [i].transform.GetChild (1).GetChild (starIndex).GetComponent<Image> ().sprite = YellowStar;
@@ -280,8 +280,8 @@ public class MainMenu : MonoBehaviour
 			{
 				Level5 [i].interactable = false;
 			}
-			time = PlayerPrefs.GetInt ("World5" + (i + 1).ToString(), 6);
-			starCount = CheckPosition (time);
+			place = PlayerPrefs.GetInt ("World5" + (i + 1).ToString(), 6);
+			starCount = CheckPosition (place);
 			for (int starIndex = 0; starIndex < 3; starIndex++) {
 				if (starIndex < starCount)
 					Level5 [i].transform.GetChild (1).GetChild (starIndex).GetComponent<Image> ().sprite = YellowStar;
@@ -297,8 +297,8 @@ public class MainMenu : MonoBehaviour
 			{
 				Level6 [i].interactable = false;
 			}
-			time = PlayerPrefs.GetInt ("World6" + (i + 1).ToString(), 6);
-			starCount = CheckPosition (time);
+			place = PlayerPrefs.GetInt ("World6" + (i + 1).ToString(), 6);
+			starCount = CheckPosition (place);
 			for (int starIndex = 0; starIndex < 3; starIndex++) {
 				if (starIndex < starCount)
 					Level6 [i].transform.GetChild (1).GetChild (starIndex).GetComponent<Image> ().sprite = YellowStar;
