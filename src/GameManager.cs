@@ -298,7 +298,7 @@ public class GameManager : MonoBehaviour
 		}
 		// count runs down in scaled seconds from 5, and only after isStarted.
 		if (isStarted)
-			count -= 1 * Time.deltaTime;
+			count -= Time.deltaTime;
 
 		if (Input.GetKeyUp(KeyCode.Space))
 		{
@@ -562,7 +562,7 @@ public class GameManager : MonoBehaviour
 				string f = "";
 				for (int a = 0; a < 15000; a = a + 50)
 				{
-					f = f + "" + a + ",0,0\n";
+					f = f + a + ",0,0\n";
 				}
 				textS = f.Split('\n');
 			}

@@ -17,7 +17,7 @@ public class loading : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		delay += 1 * Time.deltaTime;
+		delay += Time.deltaTime;
 		if (delay < 8)
 			return;
 		// Loading starts once after 8 seconds. After that, the bar's x scale shows stream progress
